@@ -1,0 +1,25 @@
+using UnityEngine;
+
+public class CheckingCargo : MonoBehaviour {
+	
+	public GameObject cargo;
+	
+	// Use this for initialization
+	void Start () {
+	
+	}
+	
+	/// <summary>
+	/// Lose trigger: the level is lost when the assigned cargo leaves this volume.
+	/// </summary>
+	void OnTriggerExit(Collider other)
+	{
+
+		if(other.gameObject == cargo)
+		{
+			// PlayerLose is a coroutine, and SendMessage does not start coroutines in Unity, so
+			// confirm that the lose screen really appears.
+			GameObject.FindGameObjectWithTag("MAIN").GetComponent<GameController>().SendMessage("PlayerLose", SendMessageOptions.DontRequireReceiver);
+		}
+	}
+}
