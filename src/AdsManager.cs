@@ -238,13 +238,14 @@ public class AdsManager : MonoBehaviour
     }
 
     /// <summary>
-    /// Requires a LevelLoader in the current scene; displaying an ad holds the loader, and closing
-    /// or clicking it lets the loader continue.
+    /// When the current scene has a LevelLoader, displaying an ad holds the loader, and closing or
+    /// clicking it lets the loader continue.
     /// </summary>
     void WaitAds(bool wait)
     {
         LevelLoader lo = FindObjectOfType<LevelLoader>();
-        lo.WaitAds(wait);
+        if (lo)
+            lo.WaitAds(wait);
     }
 
     void ExitFromApp()
@@ -255,4 +256,20 @@ public class AdsManager : MonoBehaviour
     void ResetAdsTimer()
     {
     }
+}
+
+public enum Location
+{
+    MainMenu,
+    Garage,
+    Preview,
+    Pause,
+    MissionEnd,
+    Quit
+}
+
+public enum Market
+{
+    GooglePlay,
+    Amazon
 }

@@ -17,9 +17,7 @@ public class CheckingCargo : MonoBehaviour {
 
 		if(other.gameObject == cargo)
 		{
-			// PlayerLose is a coroutine, and SendMessage does not start coroutines in Unity, so
-			// confirm that the lose screen really appears.
-			GameObject.FindGameObjectWithTag("MAIN").GetComponent<GameController>().SendMessage("PlayerLose", SendMessageOptions.DontRequireReceiver);
+			GameObject.FindGameObjectWithTag("MAIN").GetComponent<GameController>().StartCoroutine("PlayerLose");
 		}
 	}
 }

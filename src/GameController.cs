@@ -62,11 +62,10 @@ public class GameController : MonoBehaviour
     {
         int levelNum = PlayerPrefs.GetInt("CurrentLevel", 0);
 
-        string curLevelVer = PlayerPrefs.GetString("CurrentLevelVer", null);
+        string curLevelVer = PlayerPrefs.GetString("CurrentLevelVer", "");
 
         string cldCode = Utilities.Md5Sum(levelNum.ToString(), 0);
 
-        // Throws if the check key is absent and GetString returns the null default.
         if (!curLevelVer.Equals(cldCode))
         {
             levelNum = 0;
@@ -309,7 +308,7 @@ public class GameController : MonoBehaviour
     {
         int lastopenLevel = PlayerPrefs.GetInt("LastOpenLevel", 0);
 
-        string cldCode = PlayerPrefs.GetString("LastOpenLevelVer", null);
+        string cldCode = PlayerPrefs.GetString("LastOpenLevelVer", "");
 
         string savCode = Utilities.Md5Sum(lastopenLevel.ToString(),1);
 
