@@ -337,7 +337,7 @@ namespace UnityEngine
                 behaviour.started = true;
             }
 
-            foreach (MonoBehaviour behaviour in objects.Where(g => g.activeSelf).SelectMany(g => g.components).OfType<MonoBehaviour>().Where(b => b.started).ToList())
+            foreach (MonoBehaviour behaviour in objects.SelectMany(g => g.components).OfType<MonoBehaviour>().Where(b => b.started).ToList())
                 if (behaviour && behaviour.gameObject.activeSelf)
                     behaviour.Call("Update", null, out _);
 
