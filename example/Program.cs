@@ -23,6 +23,10 @@ public static class Program
         Debug.Log("> picking control type 0");
         Scenes.Main.SendMessage("SetControlType", 0, SendMessageOptions.DontRequireReceiver);
         Debug.Log("> control panel shown: " + gui.controlGUI1.activeSelf + ", selector shown: " + gui.selectControl.activeSelf);
+        Debug.Log("> reopening the selector (-1), then picking control type 1");
+        Scenes.Main.SendMessage("SetControlType", -1, SendMessageOptions.DontRequireReceiver);
+        Scenes.Main.SendMessage("SetControlType", 1, SendMessageOptions.DontRequireReceiver);
+        Debug.Log("> control panels shown: " + gui.controlGUI1.activeSelf + ", " + gui.controlGUI2.activeSelf + "; selector shown: " + gui.selectControl.activeSelf);
 
         Host.Frame(0.1f, KeyCode.Escape);
         Debug.Log("> Escape: pause panel shown: " + gui.pauseGui.activeSelf + ", time scale " + Time.timeScale + ", audio paused: " + AudioListener.pause);

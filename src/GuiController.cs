@@ -38,8 +38,8 @@ public class GuiController : MonoBehaviour
     }
 
     /// <summary>
-    /// Types 0 to 2 choose a control panel and close the selector; -1 reopens the selector; other
-    /// values change nothing.
+    /// Types 0 to 2 choose a control panel and close the selector; -1 hides the chosen panel and
+    /// reopens the selector; other values change nothing.
     /// </summary>
     void SetControlType(int type)
     {
@@ -61,6 +61,8 @@ public class GuiController : MonoBehaviour
                 selectControl.SetActive(false);
                 break;
             case -1:
+                if (controlGUICurrent)
+                    controlGUICurrent.SetActive(false);
                 selectControl.SetActive(true);
                 break;
         }

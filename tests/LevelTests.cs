@@ -76,6 +76,10 @@ public class LevelTests : SceneTest
         Assert.False(gui.selectControl.activeSelf);
         SetControlType(-1);
         Assert.True(gui.selectControl.activeSelf);
+        Assert.False(gui.controlGUI2.activeSelf);
+        SetControlType(0);
+        Assert.True(gui.controlGUI1.activeSelf);
+        Assert.False(gui.controlGUI2.activeSelf);
     }
 
     [Fact]
