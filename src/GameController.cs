@@ -64,9 +64,9 @@ public class GameController : MonoBehaviour
 
         string curLevelVer = PlayerPrefs.GetString("CurrentLevelVer", "");
 
-        string cldCode = Utilities.Md5Sum(levelNum.ToString(), 0);
+        string expectedVer = Utilities.Md5Sum(levelNum.ToString(), 0);
 
-        if (!curLevelVer.Equals(cldCode))
+        if (!curLevelVer.Equals(expectedVer))
         {
             levelNum = 0;
             PlayerPrefs.SetInt("CurrentLevel", levelNum);
@@ -306,20 +306,20 @@ public class GameController : MonoBehaviour
     /// </summary>
     private void SaveLastOpenLevel()
     {
-        int lastopenLevel = PlayerPrefs.GetInt("LastOpenLevel", 0);
+        int lastOpenLevel = PlayerPrefs.GetInt("LastOpenLevel", 0);
 
-        string cldCode = PlayerPrefs.GetString("LastOpenLevelVer", "");
+        string lastOpenLevelVer = PlayerPrefs.GetString("LastOpenLevelVer", "");
 
-        string savCode = Utilities.Md5Sum(lastopenLevel.ToString(),1);
+        string expectedVer = Utilities.Md5Sum(lastOpenLevel.ToString(),1);
 
-        if (!cldCode.Equals(savCode))
+        if (!lastOpenLevelVer.Equals(expectedVer))
         {
-            lastopenLevel = 0;
-            PlayerPrefs.SetInt("LastOpenLevel", lastopenLevel);
-            PlayerPrefs.SetString("LastOpenLevelVer", Utilities.Md5Sum(lastopenLevel.ToString(),1));
+            lastOpenLevel = 0;
+            PlayerPrefs.SetInt("LastOpenLevel", lastOpenLevel);
+            PlayerPrefs.SetString("LastOpenLevelVer", Utilities.Md5Sum(lastOpenLevel.ToString(),1));
         }
 
-        if (lastopenLevel < curLevel + 1)
+        if (lastOpenLevel < curLevel + 1)
         {
             PlayerPrefs.SetInt("LastOpenLevel", curLevel + 1);
             PlayerPrefs.SetString("LastOpenLevelVer", Utilities.Md5Sum((curLevel + 1).ToString(),1));
