@@ -196,8 +196,7 @@ public class AdsManager : MonoBehaviour
 
     public bool ShowAdsReward()
     {
-        bool result = false;
-        return result;
+        return false;
     }
 
     void RewardUser()
@@ -243,9 +242,9 @@ public class AdsManager : MonoBehaviour
     /// </summary>
     void WaitAds(bool wait)
     {
-        LevelLoader lo = FindObjectOfType<LevelLoader>();
-        if (lo)
-            lo.WaitAds(wait);
+        LevelLoader loader = FindObjectOfType<LevelLoader>();
+        if (loader)
+            loader.WaitAds(wait);
     }
 
     void ExitFromApp()

@@ -187,10 +187,8 @@ public class GameController : MonoBehaviour
 	
 	void LoadVolume () 
 	{
-		int a = 	PlayerPrefs.GetInt("Mute", 0);
-		
 		// Any stored value other than 1 counts as unmuted.
-		isMute = a == 1 ? true : false;
+		isMute = PlayerPrefs.GetInt("Mute", 0) == 1;
 		
 		if (isMute) 
 		{
