@@ -20,8 +20,8 @@ public class MainMenuController : MonoBehaviour {
 
     public void OnBtnRate()
     {
-        // Both checks test the same thing; a null field would throw here rather than log.
-        if (!bundleIdentifier.Equals(string.Empty) && (bundleIdentifier != string.Empty))
+        // A null field would throw here rather than log.
+        if (!bundleIdentifier.Equals(string.Empty))
         {
             Application.OpenURL("https://play.google.com/store/apps/details?id=" + bundleIdentifier);
         }
@@ -38,7 +38,7 @@ public class MainMenuController : MonoBehaviour {
 
     public void OnBtnVk()
     {
-        if (!vkLink.Equals(string.Empty) && (vkLink != string.Empty))
+        if (!vkLink.Equals(string.Empty))
         {
             Application.OpenURL(vkLink);
         }
@@ -50,7 +50,7 @@ public class MainMenuController : MonoBehaviour {
 
     public void OnBtnFb()
     {
-        if (!fbLink.Equals(string.Empty) && (fbLink != string.Empty))
+        if (!fbLink.Equals(string.Empty))
         {
             Application.OpenURL(fbLink);
         }
