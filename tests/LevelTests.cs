@@ -3,7 +3,7 @@ using UnityEngine;
 using Xunit;
 
 /// <summary>
-/// Jobs 4 to 12: the level scene as the example builds it, driven as a player and the physics would.
+/// The level scene as the example builds it, driven as a player and the physics would.
 /// </summary>
 public class LevelTests : SceneTest
 {

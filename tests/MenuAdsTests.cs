@@ -3,8 +3,8 @@ using UnityEngine;
 using Xunit;
 
 /// <summary>
-/// Jobs 1, 2, 3 and 13: the first scene, the menu, the loading screen and the ads, as the example
-/// builds them, with the Chartboost and AdMob stand-ins.
+/// The first scene, the menu, the loading screen and the ads, as the example builds them, with the
+/// Chartboost and AdMob stand-ins.
 /// </summary>
 public class MenuAdsTests : SceneTest
 {
