@@ -70,7 +70,12 @@ public static class Program
         Debug.Log("> pressing Main Menu");
         Scenes.Main.GetComponent<GameController>().OnBtnMainMenu();
         Scenes.Run(0.1f);
-        Debug.Log("> scene " + Application.loadedLevelName + "; pressing Exit");
-        Object.FindObjectOfType<MainMenuController>().OnBtnExit();
+        MainMenuController menu = Object.FindObjectOfType<MainMenuController>();
+        Debug.Log("> scene " + Application.loadedLevelName + "; pressing More, Rate, VK and FB (no links set), then Exit");
+        menu.OnBtnMore();
+        menu.OnBtnRate();
+        menu.OnBtnVk();
+        menu.OnBtnFb();
+        menu.OnBtnExit();
     }
 }
